@@ -19,11 +19,10 @@ public class OBBDownloaderJavaListener : MonoBehaviour
         switch (substr[0])
         {
             case "NewProgress":
-                string[] args = message.Split(new char[] { ';' });
                 // "NewProgress;512;480" gives speed 512 and average 480; fewer than three fields
                 // throws.
-                string sSpeed = args[1];
-                string sAverageSpeed = args[2];
+                string sSpeed = substr[1];
+                string sAverageSpeed = substr[2];
 
                 if (EventProgressChanged != null)
                 {
@@ -53,9 +52,8 @@ public class OBBDownloaderJavaListener : MonoBehaviour
                 }
                 break;
             case "DownloadMessage":
-                args = message.Split(new char[] { ';' });
                 // Only the second field is raised, so text after another ';' is dropped.
-                string sMessage = args[1];
+                string sMessage = substr[1];
                 if (EventSendedDownloadMessage != null)
                 {
                     EventSendedDownloadMessage(sMessage);
