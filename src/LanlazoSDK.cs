@@ -223,7 +223,7 @@ public class LanlazoSDK
     }
 
     /**
-    * Tracking naive-store purchase success
+    * Tracking native-store purchase success
     *
     * @param sku
     */
